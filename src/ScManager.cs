@@ -565,9 +565,9 @@ public class ScManager : GenericSingleton<ScManager>
 			
 			// Cleared first, so this check runs once and the game-over coroutine starts only once.
 			isBulletLeft=false;
-			// A count equal to LevelPassScore also ends the game here.
+			// A count that reached LevelPassScore is a pass, left to the win check.
 			if(IsLevelStarted && !isBulletLeft 
-			   && GenericSingleton<UiManager>.Instance.Count<=levelHandlerScript.LevelPassScore)
+			   && GenericSingleton<UiManager>.Instance.Count<levelHandlerScript.LevelPassScore)
 			{
 				print("im here");
 				StartCoroutine(FnGameOver(true));

@@ -12,15 +12,15 @@ public class StringDamage : MonoBehaviour {
 	{
 		if (IsDamage) 
 		{	
-			// Each pass re-enables a TargetMoveDown, detaches child i and hides this object.
-			// Detaching shifts the child indices, so some children may be skipped.
+			// Every child gets its TargetMoveDown enabled and is detached, last first so the indices
+			// don't shift; then this object hides.
 			if (gameObject.transform.GetComponentInChildren<TargetMoveDown>()) {
 
-				for (int i = 0; i < gameObject.transform.childCount; i++) {
-					gameObject.transform.GetComponentInChildren<TargetMoveDown>().enabled = true;
+				for (int i = gameObject.transform.childCount - 1; i >= 0; i--) {
+					gameObject.transform.GetChild (i).GetComponentInChildren<TargetMoveDown>().enabled = true;
 					gameObject.transform.GetChild (i).parent = null;
-					gameObject.SetActive (false);
 				}
+				gameObject.SetActive (false);
 			} else {
 					// Objects without a TargetMoveDown are only hidden.
 					gameObject.SetActive (false);

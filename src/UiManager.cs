@@ -125,10 +125,8 @@ public class UiManager : GenericSingleton<UiManager> {
 
 
 	}
-	void Strat() 
+	void Start() 
 	{	
-		// Named Strat, not Start, so Unity never calls it and the sleep timeout is not applied
-		// from here.
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;	
 	}
 
@@ -525,6 +523,7 @@ public class UiManager : GenericSingleton<UiManager> {
 		// TimeStop is cleared here, so MissionTime keeps running whenever the time scale is not
 		// zero.
 		TimeStop = false ;
+		Time.timeScale = 0;
 		GenericSingleton<HeyzapAdsHandler>.Instance.ShowInterstitialAd();
         pnl_Pause.SetActive (true);
 		FnUiSoundPlay (true);
@@ -774,8 +773,7 @@ public class UiManager : GenericSingleton<UiManager> {
 
 	private void Quitting() {
 		if (Input.GetKeyDown (KeyCode.Escape)) {
-			// Escape freezes time, then toggles the quit panel. Closing it with Escape again
-			// leaves the time scale at zero; Btn_QuitNo restores it.
+			// Escape freezes time, then toggles the quit panel; closing it lets time run again.
 			Time.timeScale = 0;
 			ExitGame ();
 		}
@@ -785,6 +783,7 @@ public class UiManager : GenericSingleton<UiManager> {
 	{
 		if (pnl_Quit.activeInHierarchy) {
 			pnl_Quit.SetActive(false);
+			Time.timeScale = 1;
 		} else {
 			pnl_Quit.SetActive(true);
 		}
