@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not the engine): the components, assets and UI types that the game's
+// Stand-in for the Unity engine, which is not here: the components, assets and UI types that the game's
 // scripts and the console host call, with only those members. Sounds print a line when they start or stop.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not the engine): the player loop (messages, frames, coroutines, Invoke,
+// Stand-in for the Unity engine, which is not here: the player loop (messages, frames, coroutines, Invoke,
 // Destroy, physics steps and scene loads) that the console host drives, and the static services the
 // scripts call: Time, Debug, PlayerPrefs, Input, Screen, Application and SceneManager.
 using System;

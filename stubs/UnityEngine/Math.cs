@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not the engine): Vector3, Quaternion, Mathf and Random, with Unity's math
+// Stand-in for the Unity engine, which is not here: Vector3, Quaternion, Mathf and Random, with Unity's math
 // for the members that the game's scripts and the console host call.
 using System;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not the engine): its object model, Object, GameObject, Component,
+// Stand-in for the Unity engine, which is not here: its object model, Object, GameObject, Component,
 // Transform, Behaviour and MonoBehaviour, with only the members that the game's scripts and the console
 // host call. Messages, frames and scenes are run by Engine (Engine.cs).
 using System;
