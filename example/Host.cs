@@ -120,17 +120,24 @@ public class Host
 	// The active panels, each active text as `name: text`, and the time scale.
 	public static void Show()
 	{
-		GameObject[] shown = Engine.SceneObjects.Where(g => g.activeInHierarchy).ToArray();
-		Console.WriteLine("panels: " + string.Join(" ", shown.Where(g => g.name.StartsWith("Pnl_")).Select(g => g.name)));
-		foreach (GameObject g in shown)
+		Console.WriteLine("panels: " + string.Join(" ", Panels()));
+		foreach (GameObject g in Engine.SceneObjects.Where(g => g.activeInHierarchy && TextOf(g) != null))
 		{
-			Text text = g.GetComponent<Text>();
-			TMP_Text tmp = g.GetComponent<TMP_Text>();
-			if (text || tmp)
-			{
-				Console.WriteLine(g.name + ": " + (text ? text.text : tmp.text));
-			}
+			Console.WriteLine(g.name + ": " + TextOf(g));
 		}
 		Console.WriteLine("time scale: " + Time.timeScale.ToString("0.##", CultureInfo.InvariantCulture));
+	}
+
+	public static string[] Panels()
+	{
+		return Engine.SceneObjects.Where(g => g.activeInHierarchy && g.name.StartsWith("Pnl_")).Select(g => g.name).ToArray();
+	}
+
+	// The text of a Text or TMP_Text on the object; null when it has neither.
+	public static string TextOf(GameObject g)
+	{
+		Text text = g.GetComponent<Text>();
+		TMP_Text tmp = g.GetComponent<TMP_Text>();
+		return text ? text.text : tmp ? tmp.text : null;
 	}
 }

@@ -93,16 +93,9 @@ public sealed class Play : IDisposable
 
 	public static GameObject Object(string name) { return Engine.SceneObjects.First(g => g.name == name); }
 
-	public static string[] Panels
-	{
-		get { return Engine.SceneObjects.Where(g => g.activeInHierarchy && g.name.StartsWith("Pnl_")).Select(g => g.name).ToArray(); }
-	}
+	public static string[] Panels { get { return Host.Panels(); } }
 
-	public static string Text(string name)
-	{
-		GameObject g = Object(name);
-		return g.GetComponent<TMPro.TMP_Text>() ? g.GetComponent<TMPro.TMP_Text>().text : g.GetComponent<UnityEngine.UI.Text>().text;
-	}
+	public static string Text(string name) { return Host.TextOf(Object(name)); }
 
 	public static bool Controls { get { return Ui.ControlFreakcanvas.GetComponent<Canvas>().enabled; } }
 

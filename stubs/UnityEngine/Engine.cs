@@ -45,6 +45,8 @@ namespace UnityEngine
         // Objects made before the first scene loads are assets (prefabs): no messages, and no finds.
         public static IEnumerable<GameObject> SceneObjects { get { return objects.Where(g => !g.isAsset).ToArray(); } }
 
+        internal static IEnumerable<GameObject> ActiveObjects { get { return SceneObjects.Where(g => g.activeInHierarchy); } }
+
         public static void Reset()
         {
             foreach (GameObject g in objects.ToArray())
@@ -117,7 +119,7 @@ namespace UnityEngine
                 }
             }
             Run("LateUpdate");
-            foreach (Rigidbody body in SceneObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()))
+            foreach (Rigidbody body in ActiveObjects.SelectMany(g => g.GetComponents<Rigidbody>()))
             {
                 body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
             }
@@ -151,7 +153,7 @@ namespace UnityEngine
 
         static Behaviour[] LiveBehaviours()
         {
-            return SceneObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Behaviour>()).ToArray();
+            return ActiveObjects.SelectMany(g => g.GetComponents<Behaviour>()).ToArray();
         }
 
         internal static void Register(GameObject g)
@@ -201,9 +203,13 @@ namespace UnityEngine
         {
             foreach (GameObject g in list.ToArray())
             {
+                if (g.isAsset || building || !g.activeInHierarchy)
+                {
+                    continue;
+                }
                 foreach (Behaviour b in g.GetComponents<Behaviour>())
                 {
-                    if (g.isAsset || building || !g.activeInHierarchy || !b)
+                    if (!b || !g.activeInHierarchy)
                     {
                         continue;
                     }
@@ -314,13 +320,14 @@ namespace UnityEngine
 
         static void DestroyNow(Object obj)
         {
-            GameObject g = obj as GameObject;
-            if (!obj || !g)
+            if (!obj)
             {
-                if (obj)
-                {
-                    obj.destroyed = true;
-                }
+                return;
+            }
+            GameObject g = obj as GameObject;
+            if (g == null)
+            {
+                obj.destroyed = true;
                 return;
             }
             g.transform.SetParentKeepLocal(null);

@@ -42,7 +42,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return Engine.SceneObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>()
+            return Engine.ActiveObjects.SelectMany(g => g.components).OfType<T>()
                 .FirstOrDefault(c => c);
         }
     }
