@@ -66,11 +66,12 @@ public class Host
 		}
 	}
 
-	// The first-person kit's shot: at the active target of that name, or at nothing for a miss.
+	// The first-person kit's shot: at the active target of that name with something left to hit, or at
+	// nothing for a miss.
 	static void Shoot(string targetName)
 	{
-		GameObject target = targetName == null ? null : Engine.SceneObjects
-			.FirstOrDefault(g => g.name == targetName && g.tag == "Target" && g.activeInHierarchy);
+		GameObject target = targetName == null ? null : Engine.SceneObjects.FirstOrDefault(g =>
+			g.name == targetName && g.tag == "Target" && g.activeInHierarchy && g.GetComponentInChildren<Collider>());
 		if (targetName != null && !target)
 		{
 			Console.WriteLine("no target " + targetName);
@@ -117,10 +118,12 @@ public class Host
 		}
 	}
 
-	// The active panels, each active text as `name: text`, and the time scale.
+	// The active panels, the images shown, each active text as `name: text`, and the time scale.
 	public static void Show()
 	{
 		Console.WriteLine("panels: " + string.Join(" ", Panels()));
+		Console.WriteLine("images: " + string.Join(" ", Engine.SceneObjects
+			.Where(g => g.activeInHierarchy && g.GetComponent<Image>() && g.GetComponent<Image>().enabled).Select(g => g.name)));
 		foreach (GameObject g in Engine.SceneObjects.Where(g => g.activeInHierarchy && TextOf(g) != null))
 		{
 			Console.WriteLine(g.name + ": " + TextOf(g));

@@ -353,6 +353,7 @@ public class UiManager : GenericSingleton<UiManager> {
 				FPSPlayer.GetComponent<UnityEngine.AI.NavMeshAgent> ().enabled = false;
 				GenericSingleton<ScManager>.Instance.FnFreazedPlayer ( true );
 				GenericSingleton<ScManager>.Instance.FnEnemiesDiactivation ();
+				GenericSingleton<ScManager>.Instance.IsLevelStarted = false;
 		        break;
          case "Btn_Exit":
 				pnl_Quit.SetActive(true);
@@ -440,6 +441,7 @@ public class UiManager : GenericSingleton<UiManager> {
             FnStartGamePanels();
 				GenericSingleton<ScManager>.Instance.FnFreazedPlayer (true);
 				GenericSingleton<ScManager>.Instance.FnEnemiesDiactivation ();
+				GenericSingleton<ScManager>.Instance.IsLevelStarted = false;
 				break;
 			case "Btn_StartGame":
 				StartCoroutine (FnGameStart());

@@ -8,12 +8,9 @@ namespace Heyzap
     {
         public const int FLAG_NO_OPTIONS = 0;
 
-        internal static string publisherId;
-
         // Starts the SDK afresh: nothing is fetched yet.
         public static void Start(string publisherId, int options)
         {
-            HeyzapAds.publisherId = publisherId;
             HZInterstitialAd.slot.ready = HZVideoAd.slot.ready = HZIncentivizedAd.slot.ready = false;
         }
     }

@@ -6,10 +6,7 @@ using System.Linq;
 
 namespace Prime31
 {
-    public class P31Error
-    {
-        public string message;
-    }
+    public class P31Error { }
 
     public static class FacebookAndroid
     {

@@ -38,6 +38,11 @@ public class AroundLevelTests
 			Assert.Equal(1f, Time.timeScale);
 			Assert.True(Play.Weapon.otherfx.mute);
 			Assert.True(Play.Frozen);
+			play.Do("click Btn_Play", "wait 2");
+			Assert.Equal(new[] { "Pnl_SelectLevel" }, Play.Panels);
+			play.Do("click Btn_MainMenu", "wait 61");
+			Assert.Equal(new[] { "Pnl_MainMenu" }, Play.Panels);
+			Assert.Contains("sound starts: MenuMusic", play.Do("focus off", "focus on"));
 		}
 	}
 

@@ -42,6 +42,7 @@ public class LevelTests
 			Assert.Equal("LevelNo 1", Play.Text("Txt_LevelNo"));
 			Assert.Equal("  Score : 0/10", Play.Text("Txt_Score"));
 			Assert.Equal("00:59", Play.Text("Txt_MissionTime"));
+			Assert.Equal("Bullets : 5/5", Play.Text("Txt_Bullets"));
 			Assert.True(Play.Controls);
 			Assert.InRange(output.IndexOf("sound starts: GamePlayMusic"), 0, output.IndexOf("sound stops: MenuMusic"));
 			Assert.True(Play.Sc.FPSPlayer.activeSelf);
@@ -98,6 +99,8 @@ public class LevelTests
 			Assert.Null(chunk.parent);
 			Assert.InRange(Vector3.Distance(bottle.position, GameObject.Find("ParticleForBottles(Clone)").transform.position), 0f, 0.5f);
 			Assert.Contains("sound starts: GlassBreak", output);
+			Assert.Contains("no target Bottle_1", play.Do("shoot Bottle_1"));
+			Assert.Equal((4, "Bullets : 4/5"), (Play.Weapon.bulletsLeft, Play.Text("Txt_Bullets")));
 			output = play.Do("shoot LiftBottle_1", "wait 3");
 			Assert.Null(liftChunk.parent);
 			Assert.DoesNotContain("GlassBreak", output);
@@ -154,7 +157,6 @@ public class LevelTests
 			play.StartLevel();
 			play.Do("shoot Bottle_1", "wait 4", "shoot LiftBottle_1", "wait 4", "shoot Board_1", "wait 4", "shoot MovingBoard_1");
 			Assert.True(play.Until(() => Play.Ui.GoldenStarImage.enabled));
-			Assert.False(Play.Ui.GraystarImage.enabled || Play.Ui.BrownStarImage.enabled);
 			Assert.Equal("30", Play.Text("Txt_Points"));
 			Assert.Equal("1/3", Play.Text("Txt_Levels"));
 			Slider slider = Play.Object("LevelSlider").GetComponent<Slider>();
@@ -164,6 +166,7 @@ public class LevelTests
 			string output = play.Do("wait 3");
 			Assert.Contains("Pnl_Mission", Play.Panels);
 			Assert.DoesNotContain("Pnl_Hud", Play.Panels);
+			Assert.Contains("images: GoldenStar" + Environment.NewLine, output);
 			Assert.Contains("sound starts: MenuMusic", output);
 		}
 	}
@@ -192,14 +195,11 @@ public class LevelTests
 			Assert.Equal(star == null, Play.Panels.Contains("Pnl_GameOver"));
 			Assert.Equal(star != null, Play.Panels.Contains("Pnl_Mission"));
 			Assert.Contains("sound starts: MenuMusic", output);
+			Assert.Contains("images: " + star + Environment.NewLine, output);
 			if (star == null)
 			{
 				Assert.False(Play.Controls);
 				Assert.True(Play.Sc.GetComponents<AudioSource>()[2].mute);
-			}
-			else
-			{
-				Assert.Equal(new[] { star }, new[] { "GoldenStar", "GrayStar", "BrownStar" }.Where(s => Play.Object(s).GetComponent<Image>().enabled));
 			}
 		}
 	}
@@ -263,6 +263,8 @@ public class LevelTests
 			play.Do("click Btn_GoMainMenu");
 			Assert.Equal(new[] { "Pnl_MainMenu" }, Play.Panels);
 			Assert.True(Play.Frozen);
+			play.Do("wait 61");
+			Assert.Equal(new[] { "Pnl_MainMenu" }, Play.Panels);
 		}
 	}
 

@@ -83,6 +83,7 @@ public sealed class Play : IDisposable
 		Assert.False(Ui.TimeStop);
 		Assert.Equal("  Score : 0/10", Text("Txt_Score"));
 		Assert.Equal(5, Weapon.bulletsLeft);
+		Assert.Equal("Bullets : 5/5", Text("Txt_Bullets"));
 		Assert.Contains("Pnl_Hud", Panels);
 		Assert.True(Controls);
 	}

@@ -34,10 +34,11 @@ public class PlayerWeapons : MonoBehaviour
 		}
 	}
 
-	// Each weapon gets the running level's bullets, with no reserve ammo.
+	// Each weapon gets the running level's bullets, with no reserve ammo, and the HUD shows them.
 	public void GiveAllWeaponsAndAmmo()
 	{
 		SetAmmo(LevelHandler.instance.NumberOfBullets);
+		GenericSingleton<UiManager>.Instance.FnShowBulletsNumber(LevelHandler.instance.NumberOfBullets, LevelHandler.instance.NumberOfBullets);
 	}
 
 	public void FncRemoveAllWeaponsAndAmmo()

@@ -95,11 +95,10 @@ namespace UnityEngine
 
     public class Animation : Behaviour { }
 
+    // Nothing is drawn, so a particle system's play has nothing to show.
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public class WaitForSeconds
