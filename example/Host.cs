@@ -122,8 +122,8 @@ public class Host
 	public static void Show()
 	{
 		Console.WriteLine("panels: " + string.Join(" ", Panels()));
-		Console.WriteLine("images: " + string.Join(" ", Engine.SceneObjects
-			.Where(g => g.activeInHierarchy && g.GetComponent<Image>() && g.GetComponent<Image>().enabled).Select(g => g.name)));
+		Console.WriteLine("images: " + string.Join(" ", Engine.SceneObjects.Where(g => g.activeInHierarchy)
+			.Select(g => g.GetComponent<Image>()).Where(image => image && image.enabled).Select(image => image.name)));
 		foreach (GameObject g in Engine.SceneObjects.Where(g => g.activeInHierarchy && TextOf(g) != null))
 		{
 			Console.WriteLine(g.name + ": " + TextOf(g));

@@ -37,8 +37,9 @@ public class PlayerWeapons : MonoBehaviour
 	// Each weapon gets the running level's bullets, with no reserve ammo, and the HUD shows them.
 	public void GiveAllWeaponsAndAmmo()
 	{
-		SetAmmo(LevelHandler.instance.NumberOfBullets);
-		GenericSingleton<UiManager>.Instance.FnShowBulletsNumber(LevelHandler.instance.NumberOfBullets, LevelHandler.instance.NumberOfBullets);
+		int bullets = LevelHandler.instance.NumberOfBullets;
+		SetAmmo(bullets);
+		GenericSingleton<UiManager>.Instance.FnShowBulletsNumber(bullets, bullets);
 	}
 
 	public void FncRemoveAllWeaponsAndAmmo()
