@@ -291,6 +291,8 @@ public class BulletHandler : Thing
             isSlowMo = true;
 
             Time.timeScale = BulletProperties.StartTimeScale;
+
+            curTimeScale = Time.timeScale;
         }
 
         ShootBullet();
@@ -455,11 +457,11 @@ public class BulletHandler : Thing
         {
             curPointId++;
 
-            // Stepping stops at childCount - 3, and only the distance checks reach the last two
-            // points; e.g. with 6 points, stepping stops at index 3.
+            // Stepping stops at childCount - 3, never below the first point, and only the distance
+            // checks reach the last two points; e.g. with 6 points, stepping stops at index 3.
             if (curPointId >= BulletCameraProperties.CameraPointsHolder.childCount - 3)
             {
-                curPointId = BulletCameraProperties.CameraPointsHolder.childCount - 3;
+                curPointId = Mathf.Max(0, BulletCameraProperties.CameraPointsHolder.childCount - 3);
             }
         }
 
@@ -467,7 +469,7 @@ public class BulletHandler : Thing
         // 10 units of the hit.
         if (goDistToBulHitPos <= minDistToLastCamPoint * BulletCameraProperties.LastPointDistFactor)
         {
-            curPointId = BulletCameraProperties.CameraPointsHolder.childCount - 2;
+            curPointId = Mathf.Max(0, BulletCameraProperties.CameraPointsHolder.childCount - 2);
             if (IsDebugOn)
             {
                 print("--------- 2nd last point.");

@@ -169,7 +169,7 @@ public class ScManager : GenericSingleton<ScManager>
 		FncResetPlayer(waveHandlerScript);
 		FnTelepotJump();
 		
-		FnlevelInstantiate();
+		FnSelectlevel(levelSelectedId);
 		gamePlayAudioSources[2].mute = false;
 		// The assignment also stores the selected weapon id as currentWeapon before that weapon is
 		// taken.

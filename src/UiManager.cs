@@ -156,7 +156,8 @@ public class UiManager : GenericSingleton<UiManager> {
     void OnApplicationFocus(bool hasFocus)
     {
         // Losing focus pauses the game and menu music; regaining it resumes music only when no
-        // level is running, so music does not play over gameplay.
+        // level is running, so music does not play over gameplay, and time only when the pause
+        // panel is not up.
         IsPaused = !(hasFocus);
 
        
@@ -168,7 +169,7 @@ public class UiManager : GenericSingleton<UiManager> {
         }
         else
         {
-            Time.timeScale = 1;
+            Time.timeScale = pnl_Pause.activeInHierarchy ? 0 : 1;
           
                 // ScManager must already exist when focus changes, including at startup.
                 if (!GenericSingleton<ScManager>.Instance.IsLevelStarted)
@@ -189,7 +190,7 @@ public class UiManager : GenericSingleton<UiManager> {
         }
         else
         {
-            Time.timeScale = 1;
+            Time.timeScale = pnl_Pause.activeInHierarchy ? 0 : 1;
 
           
                 if (!GenericSingleton<ScManager>.Instance.IsLevelStarted)
@@ -362,7 +363,7 @@ public class UiManager : GenericSingleton<UiManager> {
 				Application.Quit ();
 				break;
 			case "Btn_QuitNo":
-				Time.timeScale = 1;
+				Time.timeScale = pnl_Pause.activeInHierarchy ? 0 : 1;
             GenericSingleton<HeyzapAdsHandler>.Instance.ShowInterstitialAd();
             pnl_Quit.SetActive (false);
 
@@ -775,7 +776,8 @@ public class UiManager : GenericSingleton<UiManager> {
 
 	private void Quitting() {
 		if (Input.GetKeyDown (KeyCode.Escape)) {
-			// Escape freezes time, then toggles the quit panel; closing it lets time run again.
+			// Escape freezes time, then toggles the quit panel; closing it lets time run again,
+			// unless the pause panel holds it.
 			Time.timeScale = 0;
 			ExitGame ();
 		}
@@ -785,7 +787,7 @@ public class UiManager : GenericSingleton<UiManager> {
 	{
 		if (pnl_Quit.activeInHierarchy) {
 			pnl_Quit.SetActive(false);
-			Time.timeScale = 1;
+			Time.timeScale = pnl_Pause.activeInHierarchy ? 0 : 1;
 		} else {
 			pnl_Quit.SetActive(true);
 		}

@@ -20,6 +20,10 @@ public class AroundLevelTests
 			Assert.Contains("sound stops: GamePlayMusic", output);
 			Assert.Contains("sound starts: MenuMusic", output);
 			Assert.True(HZInterstitialAd.IsAvailable());
+			play.Do("key escape", "key escape");
+			Assert.Equal(0f, Time.timeScale);
+			play.Do("key escape", "click Btn_QuitNo");
+			Assert.Equal(0f, Time.timeScale);
 			string clock = Play.Text("Txt_MissionTime");
 			play.Do("wait 5");
 			Assert.Equal(clock, Play.Text("Txt_MissionTime"));
@@ -84,6 +88,8 @@ public class AroundLevelTests
 			play.Do(lose);
 			Assert.DoesNotContain("MenuMusic", play.Do(regain));
 			Assert.Equal(1f, Time.timeScale);
+			play.Do("click Btn_Pause", lose, regain);
+			Assert.Equal(0f, Time.timeScale);
 		}
 	}
 

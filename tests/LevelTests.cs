@@ -87,6 +87,31 @@ public class LevelTests
 		}
 	}
 
+	// A bullet prefab that is no action bullet gets bullet time from the shot, and a camera with one
+	// point follows the bullet too.
+	[Theory]
+	[InlineData(false, 4)]
+	[InlineData(true, 1)]
+	public void AnyBulletPrefabShootsInBulletTime(bool actionBullet, int cameraPoints)
+	{
+		using (Play play = new Play())
+		{
+			BulletHandler prefab = Scenes.Bullet.GetComponent<BulletHandler>();
+			prefab.BulletProperties.IsActionBullet = actionBullet;
+			Transform points = prefab.BulletCameraProperties.CameraPointsHolder;
+			while (points.childCount > cameraPoints)
+			{
+				points.GetChild(0).parent = null;
+			}
+			play.StartLevel();
+			Assert.Contains("time scale: 0.93", play.Do("shoot Board_1"));
+			Assert.True(play.Until(() => Play.Panels.Contains("Pnl_ShowScore")));
+			play.Do("wait 2.1");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.False(Play.Ui.TimeStop);
+		}
+	}
+
 	[Fact]
 	public void ShootingBottlesBreaksThemWithGlassUnlessOnALift()
 	{
@@ -155,7 +180,9 @@ public class LevelTests
 		using (Play play = new Play())
 		{
 			play.StartLevel();
-			play.Do("shoot Bottle_1", "wait 4", "shoot LiftBottle_1", "wait 4", "shoot Board_1", "wait 4", "shoot MovingBoard_1");
+			// The player walks off; the win takes it back to the wave's point.
+			Play.Sc.FPSPlayer.transform.position = new Vector3(2f, 0f, 3f);
+			play.HitAllTargets();
 			Assert.True(play.Until(() => Play.Ui.GoldenStarImage.enabled));
 			Assert.Equal("30", Play.Text("Txt_Points"));
 			Assert.Equal("1/3", Play.Text("Txt_Levels"));
@@ -167,6 +194,7 @@ public class LevelTests
 			Assert.Contains("Pnl_Mission", Play.Panels);
 			Assert.DoesNotContain("Pnl_Hud", Play.Panels);
 			Assert.Contains("images: GoldenStar" + Environment.NewLine, output);
+			Assert.Equal(GameObject.Find("PlayerPos").transform.position, Play.Sc.FPSPlayer.transform.position);
 			Assert.Contains("sound starts: MenuMusic", output);
 		}
 	}
@@ -256,6 +284,10 @@ public class LevelTests
 			play.LoseByBullets();
 			play.Do("click Btn_GORestart");
 			Play.AssertRestarted();
+			Play.Sc.FPSPlayer.transform.position = new Vector3(2f, 0f, 3f);
+			play.HitAllTargets();
+			Assert.True(play.Until(() => Play.Panels.Contains("Pnl_Mission")));
+			Assert.Equal(GameObject.Find("PlayerPos").transform.position, Play.Sc.FPSPlayer.transform.position);
 		}
 		using (Play play = new Play())
 		{

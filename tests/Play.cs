@@ -65,8 +65,13 @@ public sealed class Play : IDisposable
 	public void WinGolden()
 	{
 		StartLevel();
-		Do("shoot Bottle_1", "wait 4", "shoot LiftBottle_1", "wait 4", "shoot Board_1", "wait 4", "shoot MovingBoard_1");
+		HitAllTargets();
 		Assert.True(Until(() => Panels.Contains("Pnl_Mission")));
+	}
+
+	public void HitAllTargets()
+	{
+		Do("shoot Bottle_1", "wait 4", "shoot LiftBottle_1", "wait 4", "shoot Board_1", "wait 4", "shoot MovingBoard_1");
 	}
 
 	public void LoseByBullets()

@@ -172,6 +172,8 @@ namespace UnityEngine
 
         public static float Clamp01(float value) { return Math.Clamp(value, 0f, 1f); }
 
+        public static int Max(int a, int b) { return Math.Max(a, b); }
+
         public static float MoveTowards(float current, float target, float maxDelta)
         {
             return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
