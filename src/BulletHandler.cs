@@ -325,7 +325,6 @@ public class BulletHandler : Thing
         if (hitMark)
         {
             bulletHitMark = hitMark;
-            Transform hitMarkTransform = hitMark.transform;
         }
 
         bulletHitMark.SetActive(isOn);

@@ -125,8 +125,7 @@ public class ScManager : GenericSingleton<ScManager>
 		
 		Destroy(SelectedLevel);
 		// levelSelectedId must be a valid index into LevelsInstantiate.
-		GameObject level = Instantiate(LevelsInstantiate[levelSelectedId]) ;
-		SelectedLevel = level;
+		SelectedLevel = Instantiate(LevelsInstantiate[levelSelectedId]);
 	}
 
 	public void FnSelectlevel(int levelid)

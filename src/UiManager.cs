@@ -464,7 +464,6 @@ public class UiManager : GenericSingleton<UiManager> {
 	#region LevelSelection from Scrool View
 	public void FnLevelBtnPress(Transform btn)
 	{
-		string btnPress=btn.name;
 		if (btn.GetComponent<Button> ().interactable) 
 		{
             // Timer stays frozen while the mission objective panel is shown; FnGameStart releases
