@@ -92,7 +92,7 @@ public class BulletHandler : Thing
     private float minDistToPoint;
     private float minDistToLastCamPoint;
 
-    private float pointCameraSlerpSpeed;
+    private float pointCameraFollowSpeed;
     private float pointMinDistToChange;
     private float pointMinTimeScale;
     private float pointTimeTransitionSpeed;
@@ -496,7 +496,7 @@ public class BulletHandler : Thing
 
         pointMinTimeScale = bulletCameraPointHandlerScript.MinTimeScale;
         pointTimeTransitionSpeed = bulletCameraPointHandlerScript.TimeTransitionSpeed;
-        pointCameraSlerpSpeed = bulletCameraPointHandlerScript.CameraFollowSpeed;
+        pointCameraFollowSpeed = bulletCameraPointHandlerScript.CameraFollowSpeed;
         pointMinDistToChange = bulletCameraPointHandlerScript.MinDistToChange;
 
         if (pointMinTimeScale > 0f)
@@ -517,9 +517,9 @@ public class BulletHandler : Thing
             timeTransitionSpeed = BulletProperties.DefaultTimeTransitionSpeed;
         }
 
-        if (pointCameraSlerpSpeed > 0f)
+        if (pointCameraFollowSpeed > 0f)
         {
-            cameraFollowSpeed = pointCameraSlerpSpeed;
+            cameraFollowSpeed = pointCameraFollowSpeed;
         }
         else
         {

@@ -750,11 +750,11 @@ public class UiManager : GenericSingleton<UiManager> {
 		pnl_MissHit.transform.position = pnl_MissHitStartPosition;
 		FnTargetWinCondition ();
 	}
-    public void FnActiveStarsImage(bool isGoldenStart, bool isGrayStar, bool isBrownStar)
+    public void FnActiveStarsImage(bool isGoldenStar, bool isGrayStar, bool isBrownStar)
 	{
 		// Checks run in order, so when several flags are true the last one wins: brown over gray
 		// over golden.
-		if (isGoldenStart) {
+		if (isGoldenStar) {
 			GoldenStarImage.enabled = true;
 			BrownStarImage.enabled = false;
 			GraystarImage.enabled = false;
