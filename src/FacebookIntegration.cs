@@ -16,7 +16,7 @@ public class FacebookIntegration : MonoBehaviour
 
 	protected virtual void OnPostSucceeded()
 	{
-		if ((PostSucceeded != null))
+		if (PostSucceeded != null)
 		{
 			PostSucceeded(this, EventArgs.Empty);
 		}

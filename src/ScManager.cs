@@ -442,12 +442,12 @@ public class ScManager : GenericSingleton<ScManager>
 		if(IsPlay)
 		{
 			// The gameplay music must be the first child of this object.
-			GamePlaySound = base.gameObject.transform.GetChild(0).gameObject;
+			GamePlaySound = gameObject.transform.GetChild(0).gameObject;
 			GamePlaySound.SetActive(true);
 		}
 		else
 		{
-			GamePlaySound = base.gameObject.transform.GetChild(0).gameObject;
+			GamePlaySound = gameObject.transform.GetChild(0).gameObject;
 			GamePlaySound.SetActive(false);
 
 		}
